@@ -93,6 +93,9 @@ namespace UnityEngine
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
+        /// <summary>Host.</summary>
+        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
+
         public static GameObject FindWithTag(string tag) =>
             PlayerLoop.objects.FirstOrDefault(o => o.tag == tag && o.activeInHierarchy);
 
