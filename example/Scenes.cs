@@ -48,7 +48,7 @@ public static class Scenes
         shop.MainButtonDisableSprite = new Sprite[3];
         for (int i = 0; i < 3; i++)
         {
-            shop.MainButton[i] = Picture("MainButton" + i, menu.Shop, "tab on");
+            shop.MainButton[i] = Picture("MainButton" + i, menu.Shop, "tab " + i + (i == 0 ? " on" : " off"));
             shop.WindowShop[i] = Make("WindowShop" + i, menu.Shop);
             shop.WindowShop[i].SetActive(i == 0);
             shop.MainButtonEnableSprite[i] = Art("tab " + i + " on");
@@ -63,7 +63,7 @@ public static class Scenes
         {
             shop.GroupCars[group] = Make("GroupCars" + group, shop.WindowShop[0]);
             shop.GroupCars[group].SetActive(group == 0);
-            shop.ButtonImageGroup[group] = Picture("ButtonImageGroup" + group, shop.WindowShop[0], "group on");
+            shop.ButtonImageGroup[group] = Picture("ButtonImageGroup" + group, shop.WindowShop[0], "group " + group + (group == 0 ? " on" : " off"));
             shop.enableButtonGroupSprite[group] = Art("group " + group + " on");
             shop.disableButtonGroupSprite[group] = Art("group " + group + " off");
             for (int slot = 0; slot < 3; slot++)
@@ -87,7 +87,7 @@ public static class Scenes
         ads._banner = Make("_banner");
         var icon = Path.Combine(System.AppContext.BaseDirectory, "icon.png");
         ads.wwwIcon = new[] { icon, icon, icon, icon, Path.Combine(System.AppContext.BaseDirectory, "banner.png") };
-        ads.sprite = new[] { Picture("sprite0", null, "icon"), Picture("sprite1", null, "icon"), Picture("sprite2", null, "icon"), Picture("sprite3", null, "icon"), Picture("sprite4", ads._banner, "banner") };
+        ads.sprite = new[] { Picture("sprite0", ads.gameObject, "icon"), Picture("sprite1", ads.gameObject, "icon"), Picture("sprite2", ads.gameObject, "icon"), Picture("sprite3", ads.gameObject, "icon"), Picture("sprite4", ads._banner, "banner") };
         ads._banner.SetActive(false);
         Make("AdColony_Runner").AddComponent<AdColony_Runner>().ZoneId = "menu video zone";
         Make("OneSignal_Runner").AddComponent<OneSignal_Runner>()._appId = "menu push app";

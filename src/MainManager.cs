@@ -106,24 +106,22 @@ public class MainManager : MonoBehaviour
         }
         else
         {
-            // This branch maps index 1 to the -406 slot, while the eased branch maps car1 to index
-            // 0 at that same slot; each index lands one slot further here, and index 0 moves
-            // nothing.
+            // Same slots as the eased branch: index 0 (car1) is at -406.
             switch (GlobalData.SelectedCar)
             {
-                case 1:
+                case 0:
                     Scrolls.GetComponent<ScrollRect>().content.localPosition = new Vector2(-406, Scrolls.GetComponent<ScrollRect>().content.localPosition.y);
                     break;
 
-                case 2:
+                case 1:
                     Scrolls.GetComponent<ScrollRect>().content.localPosition = new Vector2(-752, Scrolls.GetComponent<ScrollRect>().content.localPosition.y);
                     break;
 
-                case 3:
+                case 2:
                     Scrolls.GetComponent<ScrollRect>().content.localPosition = new Vector2(-1078, Scrolls.GetComponent<ScrollRect>().content.localPosition.y);
                     break;
 
-                case 4:
+                case 3:
                     Scrolls.GetComponent<ScrollRect>().content.localPosition = new Vector2(-1436, Scrolls.GetComponent<ScrollRect>().content.localPosition.y);
                     break;
             }
@@ -369,6 +367,19 @@ public class MainManager : MonoBehaviour
             }
         }
     }
+    /// <summary>
+    /// The name field's entry: keeps and saves the name and hides the field; an empty name leaves
+    /// it open.
+    /// </summary>
+    public void SaveName(string _name)
+    {
+        if (string.IsNullOrEmpty(_name))
+            return;
+        GlobalData.NamePlayer = _name;
+        PlayerPrefs.SetString("Name", _name);
+        NameInput.SetActive(false);
+    }
+
     /// <summary>
     /// UI entry point; the string must be one of the listed cases, any other does nothing.
     /// </summary>

@@ -20,6 +20,7 @@ public class MyADS : MonoBehaviour
         StartCoroutine(LoadImageUrl());
         if (PlayerPrefs.HasKey("day"))
             _currentDay = PlayerPrefs.GetInt("day");
+        ShowDayBanner();
     }
 
     /// <summary>
