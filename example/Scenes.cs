@@ -186,7 +186,7 @@ public static class Scenes
     {
         var sounds = Make("SoundManager").AddComponent<SoundManager>();
         sounds.Sounds = new AudioSource[effects.Length + 1];
-        sounds.Sounds[0] = Make("Music", sounds.gameObject).AddComponent<AudioSource>();
+        sounds.Sounds[0] = Make("Sounds0", sounds.gameObject).AddComponent<AudioSource>();
         effects.CopyTo(sounds.Sounds, 1);
     }
 
