@@ -8,7 +8,7 @@ using Xunit;
 // GlobalData and PlayerPrefs are static.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Each test starts on a new save; the scenes are the example host's.</summary>
+/// <summary>Each test starts on a new save, after the last test's scene is gone; the scenes are the example host's.</summary>
 public abstract class Play
 {
     static readonly Dictionary<FieldInfo, object> NewGame = typeof(GlobalData).GetFields()
@@ -16,6 +16,7 @@ public abstract class Play
 
     protected Play()
     {
+        Host.Start("none");
         PlayerPrefs.DeleteAll();
         foreach (var (field, value) in NewGame)
             field.SetValue(null, value is Array array ? array.Clone() : value);
