@@ -86,8 +86,9 @@ public static class Host
             case "hit" when words.Length >= 2:
                 Hit(words[1], words.Length > 2 && words[2] == "top");
                 break;
-            case "fall" when Find("Road") != null:
-                Find("Road").SetActive(false);
+            case "fall":
+                if (Find("Road") is GameObject road) road.SetActive(false);
+                else Error("no road");
                 break;
             case "wait" when hasNumber:
                 Wait(number);

@@ -46,6 +46,7 @@ public class RoundTests : Play
         Host.Do("hit Coin");
         Host.Do("hit Chest_2");
         Assert.Equal(18, Round.roundMoney);
+        Assert.Equal("18", Get<UnityEngine.UI.Text>("RoundMoneyTitle").text);
         Assert.Equal(2, GlobalData.CountGames[1]);
     }
 
@@ -145,6 +146,7 @@ public class RoundTests : Play
         var levels = PlayerLoop.roots.Where(o => o.name == "Level").ToArray();
         Assert.Equal(2, levels.Length);
         Assert.Equal(40, levels[1].transform.position.x);
+        Assert.False(levels[0].transform.Find("NextLevel").GetComponent<Collider2D>().enabled);
         Assert.True(levels[1].transform.Find("Enemy").gameObject.activeSelf);
 
         GlobalData.Bonus[2] = true;
