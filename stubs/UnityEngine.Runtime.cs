@@ -79,9 +79,8 @@ namespace UnityEngine
     {
         /// <summary>The first enabled collider on an active object of a masked layer within radius of the point.</summary>
         public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask) =>
-            PlayerLoop.objects.Where(o => o.activeInHierarchy && (layerMask & (1 << o.layer)) != 0)
-                .SelectMany(o => o.components).OfType<Collider2D>()
-                .FirstOrDefault(c => c.enabled && Vector2.Distance(c.transform.position, point) <= radius);
+            PlayerLoop.Active<Collider2D>().FirstOrDefault(c =>
+                c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0 && Vector2.Distance(c.transform.position, point) <= radius);
     }
 
     public class Collider2D : Behaviour

@@ -54,8 +54,7 @@ namespace UnityEngine
             return copy;
         }
 
-        public static T FindObjectOfType<T>() where T : Object =>
-            PlayerLoop.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>().FirstOrDefault();
+        public static T FindObjectOfType<T>() where T : Object => PlayerLoop.Active<T>().FirstOrDefault();
     }
 
     public class GameObject : Object
@@ -218,13 +217,15 @@ namespace UnityEngine
             }
         }
 
-        static MonoBehaviour[] Live() =>
-            objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<MonoBehaviour>().Where(b => b.enabled).ToArray();
+        /// <summary>The components of that type on active objects.</summary>
+        internal static IEnumerable<T> Active<T>() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>();
+
+        static MonoBehaviour[] Live() => Active<MonoBehaviour>().Where(b => b.enabled).ToArray();
 
         /// <summary>Awake for each script on an active object that is not yet awake.</summary>
         internal static void Wake()
         {
-            foreach (var b in objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<MonoBehaviour>().Where(b => !b.awake).ToArray())
+            foreach (var b in Active<MonoBehaviour>().Where(b => !b.awake).ToArray())
             {
                 b.awake = true;
                 Call(b, "Awake");
