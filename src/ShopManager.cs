@@ -170,11 +170,11 @@ public class ShopManager : MonoBehaviour
                 PlayerPrefs.SetInt("SaveCars: " + CurentBuyCar, GlobalData.Cars[CurentBuyCar]);
                 GlobalData._coin -= PriceCar[CurentBuyCar];
 
-                // On purchase, every other selected car in all four groups drops to bought and is
-                // saved, so this car is the only one selected.
+                // On purchase, the other selected car of the same group of three drops to bought
+                // and is saved, so each group keeps one selection.
                 for(int x = 0; x < GlobalData.Cars.Length; x++)
                 {
-                    if(x != CurentBuyCar && GlobalData.Cars[x] == 2)
+                    if(x != CurentBuyCar && x / 3 == CurentBuyCar / 3 && GlobalData.Cars[x] == 2)
                     {
                         GlobalData.Cars[x] = 1;
                         PlayerPrefs.SetInt("SaveCars: " + x, GlobalData.Cars[x]);
@@ -184,6 +184,7 @@ public class ShopManager : MonoBehaviour
             case 1:
                 // Выбор 
                 GlobalData.Cars[CurentBuyCar] = 2;
+                PlayerPrefs.SetInt("SaveCars: " + CurentBuyCar, GlobalData.Cars[CurentBuyCar]);
 
                 // Выбран ли первый тип машин
                 if (CurentBuyCar < 3)
@@ -199,8 +200,7 @@ public class ShopManager : MonoBehaviour
                     GlobalData.currentPlayer[3] = Cars[CurentBuyCar].GetComponent<Image>().sprite;
 
                 // Selecting an owned car demotes only the selected car in the same group, so each
-                // group keeps one selection. None of these changes are written to PlayerPrefs
-                // here.
+                // group keeps one selection; the states it touches are saved.
                 for (int x = 0; x < GlobalData.Cars.Length; x++)
                 {
                    
@@ -223,6 +223,7 @@ public class ShopManager : MonoBehaviour
                         {                 
                             if (x > 8) GlobalData.Cars[x] = 1;
                         }
+                        PlayerPrefs.SetInt("SaveCars: " + x, GlobalData.Cars[x]);
                     }
                 }
                 break;

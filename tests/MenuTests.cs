@@ -121,7 +121,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void Buying_a_car_takes_its_price_selects_and_saves_it_and_demotes_every_other_selection()
+    public void Buying_a_car_takes_its_price_selects_and_saves_it_and_demotes_only_its_own_group()
     {
         Host.Start();
         GlobalData._coin = 1000;
@@ -129,9 +129,10 @@ public class MenuTests : Play
         Assert.Equal("Buy Car2_2 for 300 cristals ?", Text("Text"));
         Host.Do("click ShopManager BuyCars");
         Assert.Equal(700, GlobalData._coin);
-        Assert.Equal(new[] { 1, 0, 0, 1, 2, 0, 1, 0, 0, 1, 0, 0 }, GlobalData.Cars);
+        Assert.Equal(new[] { 2, 0, 0, 1, 2, 0, 2, 0, 0, 2, 0, 0 }, GlobalData.Cars);
         Assert.Equal(2, PlayerPrefs.GetInt("SaveCars: 4"));
-        Assert.Equal(1, PlayerPrefs.GetInt("SaveCars: 9"));
+        Assert.Equal(1, PlayerPrefs.GetInt("SaveCars: 3"));
+        Assert.False(PlayerPrefs.HasKey("SaveCars: 9"));
         Assert.Equal("Car2_2", Get<Image>("car2").sprite.name);
     }
 
@@ -154,6 +155,8 @@ public class MenuTests : Play
         Host.Do("click ShopManager OpenConfimBuyCar 1");
         Assert.Null(Host.Find("ConfimWindow"));
         Assert.Equal(new[] { 1, 2, 0, 2, 0, 0, 2, 0, 0, 2, 0, 0 }, GlobalData.Cars);
+        Assert.Equal(2, PlayerPrefs.GetInt("SaveCars: 1"));
+        Assert.Equal(1, PlayerPrefs.GetInt("SaveCars: 0"));
         Assert.Equal("Car1_2", Get<Image>("car1").sprite.name);
     }
 
