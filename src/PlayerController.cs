@@ -98,10 +98,6 @@ public class PlayerController : MonoBehaviour
             transform.GetChild(0).transform.rotation = Quaternion.Lerp(transform.GetChild(0).transform.rotation, Quaternion.identity, 5 * Time.deltaTime);
             return;
         }
-        else if (rb.freezeRotation)
-        {
-            rb.freezeRotation = false;
-        }
 
         rb.velocity = new Vector2(_moveSpeed, rb.velocity.y);
 
