@@ -48,6 +48,8 @@ public class MyADS : MonoBehaviour
 
                 sprite[i].sprite = s;
             }
+
+            www.Dispose();
         }
     }
 

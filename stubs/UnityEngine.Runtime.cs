@@ -146,18 +146,20 @@ namespace UnityEngine
     }
 
     /// <summary>Reads a url's bytes: a file path or file:// url from disk, http(s) from the network.</summary>
-    public class WWW
+    public class WWW : IDisposable
     {
+        readonly HttpClient client = new HttpClient();
         readonly Task<byte[]> read;
 
         public WWW(string url)
         {
-            read = url.StartsWith("http") ? new HttpClient().GetByteArrayAsync(url)
+            read = url.StartsWith("http") ? client.GetByteArrayAsync(url)
                 : Task.FromResult(File.ReadAllBytes(url.StartsWith("file://") ? new Uri(url).LocalPath : url));
         }
 
         public bool isDone => read.IsCompleted;
         public Texture2D texture => new Texture2D { bytes = read.Result };
+        public void Dispose() => client.Dispose();
     }
 
     public static class Application
