@@ -35,7 +35,7 @@ public class PlayerController : MonoBehaviour
 
     private bool _isGround;
     private bool _isObject;
-    private bool Invis = new bool();
+    private bool Invis;
 
     private Animator anim;
 
@@ -95,7 +95,7 @@ public class PlayerController : MonoBehaviour
         // In the air the child sprite eases back to upright, and no speed or jump is applied.
         if (!_isGround)
         {
-            transform.GetChild(0).transform.rotation = Quaternion.Lerp(transform.GetChild(0).transform.rotation, Quaternion.identity, 5 * Time.deltaTime);
+            transform.GetChild(0).rotation = Quaternion.Lerp(transform.GetChild(0).rotation, Quaternion.identity, 5 * Time.deltaTime);
             return;
         }
 
@@ -174,13 +174,13 @@ public class PlayerController : MonoBehaviour
                         _gameManager._health += 1;
                     }
 
-                    Instantiate(Coin_Particle, other.gameObject.transform.position, Quaternion.Euler(-90, 0, 0));
+                    Instantiate(Coin_Particle, other.transform.position, Quaternion.Euler(-90, 0, 0));
                     other.enabled = false;
                     other.GetComponent<SpriteRenderer>().sprite = openChest;
                 }
                 else
                 {
-                    var impact = Instantiate(_impactEffect, other.gameObject.transform.position, Quaternion.identity);
+                    var impact = Instantiate(_impactEffect, other.transform.position, Quaternion.identity);
                     Destroy(impact, 0.5f);
                     Destroy(other.gameObject);
                 }
@@ -213,7 +213,7 @@ public class PlayerController : MonoBehaviour
                 // Equals(0) ends the game only at exactly zero health.
                 if (_gameManager._health.Equals(0))
                     _gameManager.SetGameOver();
-                var impactSpike = Instantiate(_impactEffect, other.gameObject.transform.position,
+                var impactSpike = Instantiate(_impactEffect, other.transform.position,
                     Quaternion.identity);
                 Destroy(impactSpike, 0.5f);
                 _invisTimer = 5;
@@ -221,7 +221,7 @@ public class PlayerController : MonoBehaviour
                 break;
             case "Enemy":
                 if (Invis) return;
-                var impactEnemy = Instantiate(_impactEffect, other.gameObject.transform.position,
+                var impactEnemy = Instantiate(_impactEffect, other.transform.position,
                     Quaternion.identity);
                 Destroy(impactEnemy, 0.5f);
 
