@@ -103,12 +103,12 @@ public class ShopManager : MonoBehaviour
             if (i == _type)
             {
                 GroupCars[i].SetActive(true);
-                ButtonImageGroup[i].GetComponent<Image>().sprite = enableButtonGroupSprite[i];
+                ButtonImageGroup[i].sprite = enableButtonGroupSprite[i];
             }
             else
             {
                 GroupCars[i].SetActive(false);
-                ButtonImageGroup[i].GetComponent<Image>().sprite = disableButtonGroupSprite[i];
+                ButtonImageGroup[i].sprite = disableButtonGroupSprite[i];
             }
     }
 
