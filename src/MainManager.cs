@@ -60,7 +60,7 @@ public class MainManager : MonoBehaviour
         TextTitle();
         // Eases toward the car nearest the center every frame, which also updates SelectedCar as
         // the player scrolls.
-        SelectScroll(CurrentCars(), false);
+        SelectScroll(CurrentCar(), false);
         _startLife.text = GlobalData.StartHealth.ToString();
         LockCar();
     }
@@ -69,7 +69,7 @@ public class MainManager : MonoBehaviour
     /// With start false, eases the content toward the slot of the centered car and records its
     /// index; with start true, jumps straight to the slot of the saved index.
     /// </summary>
-    void SelectScroll(GameObject _currentCars, bool start)
+    void SelectScroll(GameObject _currentCar, bool start)
     {
         if (!start)
         {
@@ -79,10 +79,10 @@ public class MainManager : MonoBehaviour
 
             // Between cars nothing is within range of the center, so the content stays where the
             // drag left it.
-            if (_currentCars == null)
+            if (_currentCar == null)
                 return;
 
-            switch (_currentCars.name)
+            switch (_currentCar.name)
             {
                 case "car1":
                     // Lerp with 5 * deltaTime closes about 8% of the gap per frame at 60 fps,
@@ -138,19 +138,16 @@ public class MainManager : MonoBehaviour
     /// <summary>
     /// Returns the first car within 5 world units of the center, or null when none is that close.
     /// </summary>
-    GameObject CurrentCars()
+    GameObject CurrentCar()
     {
-        float[] distance = new float[MainCars.Length];
-        GameObject closest = null;
-
         for (int i = 0; i < MainCars.Length; i++)
         {
-            distance[i] = Vector2.Distance(_center.position, MainCars[i].transform.position);
+            float distance = Vector2.Distance(_center.position, MainCars[i].transform.position);
 
-            if (distance[i] < 5)
+            if (distance < 5)
                 return MainCars[i];
         }
-        return closest;
+        return null;
     }
 
     /// <summary>
@@ -163,15 +160,12 @@ public class MainManager : MonoBehaviour
         if (!Main.activeSelf)
             return;
 
-        float[] distance = new float[MainCars.Length];
-
-
         for (int i = 0; i < MainCars.Length; i++)
         {
-            distance[i] = Vector2.Distance(_center.position, MainCars[i].transform.position);
-            float pose = distance[i] * 0.25f;
-            float rot = distance[i] * 2;
-            MainCars[i].transform.position = new Vector2(MainCars[i].transform.position.x, (_center.transform.position.y - pose) + 1.2f);
+            float distance = Vector2.Distance(_center.position, MainCars[i].transform.position);
+            float pose = distance * 0.25f;
+            float rot = distance * 2;
+            MainCars[i].transform.position = new Vector2(MainCars[i].transform.position.x, (_center.position.y - pose) + 1.2f);
             // Cars right of center tilt at once, cars left of center ease into the tilt.
             if (MainCars[i].transform.position.x > _center.position.x)
             {
@@ -388,15 +382,15 @@ public class MainManager : MonoBehaviour
         switch (_name)
         {
             case "OpenShop":
-                StartCoroutine(AllCorontine("OpenShop"));
+                StartCoroutine(AllCoroutine("OpenShop"));
                 break;
 
             case "CloseShop":
-                StartCoroutine(AllCorontine("CloseShop"));
+                StartCoroutine(AllCoroutine("CloseShop"));
                 break;
 
             case "Play":
-                StartCoroutine(AllCorontine("PlayGame"));
+                StartCoroutine(AllCoroutine("PlayGame"));
                 break;
         }
     }
@@ -404,7 +398,7 @@ public class MainManager : MonoBehaviour
     /// Each transition fades to black, waits 0.15 s so the swap is hidden, then swaps panels or
     /// loads the scene.
     /// </summary>
-    IEnumerator AllCorontine(string _type)
+    IEnumerator AllCoroutine(string _type)
     {
         switch (_type)
         {
