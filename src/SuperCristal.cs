@@ -22,10 +22,10 @@ public class SuperCristal : MonoBehaviour
 
     void Update()
     {
-        Init();
+        Move();
     }
 
-    void Init()
+    void Move()
     {
         // Проверка дистанции
         float _dist = Vector2.Distance(transform.position, _player.position);
