@@ -11,7 +11,7 @@ public class SoundManager : MonoBehaviour
     /// </summary>
     void Update()
     {
-        /// Нормальный звук
+        // Нормальный звук
         if (GlobalData.Music) Sounds[0].enabled = true;
         else Sounds[0].enabled = false;
 
@@ -21,7 +21,7 @@ public class SoundManager : MonoBehaviour
                 Sounds[i].enabled = true;
         }
 
-        /// Без звука
+        // Без звука
         else
         {
             for (int i = 1; i < Sounds.Length; i++)
