@@ -223,7 +223,7 @@ public class ShopManager : MonoBehaviour
                         {                 
                             if (x > 8) GlobalData.Cars[x] = 1;
                         }
-                        PlayerPrefs.SetInt("SaveCars: " + x, GlobalData.Cars[x]);
+                        if (GlobalData.Cars[x] == 1) PlayerPrefs.SetInt("SaveCars: " + x, GlobalData.Cars[x]);
                     }
                 }
                 break;
